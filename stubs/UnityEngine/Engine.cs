@@ -48,8 +48,7 @@ namespace UnityEngine {
 
 		// Everything goes: objects, scenes, prefabs, input, the random seed, quitting and saved prefs.
 		public static void Reset() {
-			foreach (GameObject go in world) go.destroyed = true;
-			world.Clear();
+			foreach (GameObject go in world.ToArray()) Kill(go);
 			doomed.Clear();
 			scenes.Clear();
 			builders.Clear();
