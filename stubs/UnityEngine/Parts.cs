@@ -11,13 +11,11 @@ namespace UnityEngine {
 	}
 
 	public class Material : Object {
-		internal Texture mainTexture;
-
 		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
 
+		// Nothing is drawn, so the texture is not kept.
 		public void SetTexture(string propertyName, Texture texture) {
-			mainTexture = texture;
 		}
 
 		internal Material Copy() {

@@ -9,9 +9,8 @@ namespace UnityEngine {
 		Impulse
 	}
 
+	// Mass 1, gravity on.
 	public class Rigidbody : Component {
-		internal float mass = 1f;
-		internal bool useGravity = true;
 		internal Vector3 force;
 		internal Vector3 torque;
 
@@ -25,12 +24,12 @@ namespace UnityEngine {
 		}
 
 		public void AddForce(Vector3 f, ForceMode mode) {
-			if (mode == ForceMode.Impulse) velocity += f / mass;
+			if (mode == ForceMode.Impulse) velocity += f;
 			else force += f;
 		}
 
 		public void AddTorque(Vector3 t, ForceMode mode) {
-			if (mode == ForceMode.Impulse) angularVelocity += t / mass;
+			if (mode == ForceMode.Impulse) angularVelocity += t;
 			else torque += t;
 		}
 	}
@@ -125,10 +124,9 @@ namespace UnityEngine {
 		// Gravity and forces into velocity, drag, velocity into position, angular velocity into
 		// rotation.
 		static void Move(Rigidbody r, float dt) {
-			Vector3 a = r.force / r.mass;
-			if (r.useGravity) a.y -= gravity;
+			Vector3 a = r.force - new Vector3(0f, gravity, 0f);
 			r.velocity = (r.velocity + a * dt) * Mathf.Max(0f, 1f - r.drag * dt);
-			r.angularVelocity += r.torque / r.mass * dt;
+			r.angularVelocity += r.torque * dt;
 			Transform t = r.transform;
 			t.position += r.velocity * dt;
 			float spin = r.angularVelocity.magnitude;
