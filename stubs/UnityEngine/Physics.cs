@@ -87,19 +87,22 @@ namespace UnityEngine {
 					Collider mine = colliders[i], floor = colliders[j];
 					if (bodies[j] != null || floor.isTrigger) continue;
 					float sunk = floor.max.y - mine.min.y;
-					if (sunk > 0f && sunk < mine.size.y / 2f && r.velocity.y <= 0f && Touch(mine, floor, -0.001f)) {
+					if (sunk > 0f && sunk < mine.size.y / 2f && r.velocity.y <= 0f && Touch(mine.min, mine.max, floor.min, floor.max, -0.001f)) {
 						r.transform.position += new Vector3(0f, sunk, 0f);
 						r.velocity.y = 0f;
 					}
 				}
 			}
 
+			// The boxes once each, after every body has moved.
+			Vector3[] lo = colliders.Select(c => c.min).ToArray();
+			Vector3[] hi = colliders.Select(c => c.max).ToArray();
 			Dictionary<(int, int), Contact> now = new Dictionary<(int, int), Contact>();
 			for (int i = 0; i < colliders.Count; ++i) {
 				for (int j = i + 1; j < colliders.Count; ++j) {
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = bodies[i], rb = bodies[j];
-					if ((ra == null && rb == null) || ra == rb || !Touch(a, b, touching)) continue;
+					if ((ra == null && rb == null) || ra == rb || !Touch(lo[i], hi[i], lo[j], hi[j], touching)) continue;
 					Contact c = new Contact();
 					c.trigger = a.isTrigger || b.isTrigger;
 					// A trigger contact is between colliders; any other is between a body's object and
@@ -134,8 +137,7 @@ namespace UnityEngine {
 		}
 
 		// Boxes closer than margin on every axis (a negative margin asks for an overlap).
-		static bool Touch(Collider a, Collider b, float margin) {
-			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+		static bool Touch(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, float margin) {
 			return amin.x <= bmax.x + margin && bmin.x <= amax.x + margin
 				&& amin.y <= bmax.y + margin && bmin.y <= amax.y + margin
 				&& amin.z <= bmax.z + margin && bmin.z <= amax.z + margin;
