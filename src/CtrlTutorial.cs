@@ -426,6 +426,8 @@ public class CtrlTutorial : MonoBehaviour
 
 	void GoToMenu ()
 	{
+		StopPlaying ();
+		Objs.bgm.Instance.Stop ();
 		Application.LoadLevel ("Menu");
 	}
 

@@ -53,6 +53,13 @@ public class Jobs {
 			Run("wait 0.5", "tap 40 600", "wait 0.1");
 			Assert.Equal("Menu", Host.scene);
 		}
+		// Left during the tutorial's magnet: its music, magnet and play end with it.
+		Load(2);
+		Run("wait 26");
+		Assert.True(Values.magnetBlue);
+		Assert.Contains("sound PercLoop stop", Run("tap 40 600", "wait 0.1"));
+		Assert.False(Values.playing || Values.magnetBlue);
+		Assert.False(Objs.pen.Instance.transform.FindChild("Capsule").renderer.enabled);
 		Run("tap 480 320", "wait 0.1");
 		Assert.False(Host.quit);
 		Run("tap 40 600", "wait 0.1");
