@@ -22,9 +22,9 @@ public class CtrlTutorial : MonoBehaviour
 		// References are resolved by scene name, so renaming Finger, First/FishRed, Jumper or Text
 		// in the scene breaks this lookup.
 		pen = Objs.pen.Instance;
-		finger = GameObject.Find ("Finger").gameObject;
-		fish = GameObject.Find ("First/FishRed").gameObject;
-		jumper = GameObject.Find ("Jumper").gameObject;
+		finger = GameObject.Find ("Finger");
+		fish = GameObject.Find ("First/FishRed");
+		jumper = GameObject.Find ("Jumper");
 		text = GameObject.Find ("Text").GetComponent <TextMesh> ();
 		// The catch count is shared through Values, so it is zeroed here before any GotFish
 		// message can arrive.

@@ -60,7 +60,7 @@ public class FishGen : MonoBehaviour
 				} else {
 					go = (GameObject)Instantiate (fishPrefabBlue, transform.position, Quaternion.identity);
 				}
-				Fish fish = go.gameObject.GetComponent <Fish> ();
+				Fish fish = go.GetComponent <Fish> ();
 				fish.isGenerated = true;
 				// Launch direction is forward, spread by up to plus or minus angle degrees around
 				// the vertical axis.
