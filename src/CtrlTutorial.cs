@@ -337,9 +337,8 @@ public class CtrlTutorial : MonoBehaviour
 			},
 			
 			Loop = () => {
-				Vector3 penOrgpos = penOrg;
 				Vector3 posPen = pen.transform.position;
-				Vector3 vtPen2Orgpos = penOrgpos - posPen;
+				Vector3 vtPen2Orgpos = penOrg - posPen;
 				vtPen2Orgpos.y = 0f;
 				pen.transform.position = posPen + vtPen2Orgpos * 0.02f;
 			}

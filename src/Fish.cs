@@ -32,8 +32,7 @@ public class Fish : MonoBehaviour
 		// Hops at random, at most about once a second, with a small impulse and random tumble.
 		if (Random.value < 0.03f && maskTime > 1.0f) {
 			rigidbody.AddForce (Vector3.up * 0.12f / 5f, ForceMode.Impulse);
-			Vector3 rnd;
-			rnd = new Vector3 ();
+			Vector3 rnd = new Vector3 ();
 			rnd.x = Random.Range (-5f, 5f);
 			rnd.z = Random.Range (-5f, 5f);
 			rigidbody.AddTorque (rnd, ForceMode.Impulse);

@@ -67,8 +67,7 @@ public class FishGen : MonoBehaviour
 				Vector3 velo = Quaternion.AngleAxis (Random.Range (-angle, angle), Vector3.up) * transform.forward * 0.1f / 5f;
 				velo.y = 0.05f;
 				go.rigidbody.AddForce (velo, ForceMode.Impulse);
-				Vector3 rnd;
-				rnd = new Vector3 ();
+				Vector3 rnd = new Vector3 ();
 				rnd.x = Random.Range (-5f, 5f);
 				rnd.z = Random.Range (-5f, 5f);
 				go.rigidbody.AddTorque (rnd, ForceMode.Impulse);
