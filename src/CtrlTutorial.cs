@@ -406,17 +406,17 @@ public class CtrlTutorial : MonoBehaviour
 		if (Values.magnetBlue || Values.magnetRed)
 			return;
 
-		float s = pen.GetSpin ();
-		if (s > 500f) {
+		float spin = pen.GetSpin ();
+		if (spin > 500f) {
 			Values.magnetBlue = true;
-		} else if (s < -500f) {
+		} else if (spin < -500f) {
 			Values.magnetRed = true;
 		}
 
 		if (Values.magnetBlue || Values.magnetRed) {
 			// Stronger spin lasts longer: 3 s at the threshold plus 0.01 s per unit above it, so
 			// spin 800 gives 3 + 300 * 0.01 = 6 s.
-			maxMagnet = 3f + (Mathf.Abs (s) - 500f) * 0.01f;
+			maxMagnet = 3f + (Mathf.Abs (spin) - 500f) * 0.01f;
 			timeMagnet = 0f;
 			pen.MagnetStart (Values.magnetBlue);
 			Objs.bgm.Instance.Play (BGM.EClips.PercLoop);

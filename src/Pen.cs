@@ -156,11 +156,11 @@ public class Pen : MonoBehaviour {
 		float ss =  Mathf.Abs(bodyAnim.GetSpinSpeed());
 
 		// Moving means x speed at least 0.9 or spin speed at least 20.
-		bool m = (sp>=0.9f||ss>=20);
+		bool moving = (sp>=0.9f||ss>=20);
 
 		// On the frame movement stops, the penguin faces front while input is on and back once it
 		// is off.
-		if( prevMoving && !m ){
+		if( prevMoving && !moving ){
 			if( inputEnabled ){
 				bodyAnim.Front();	
 			}else{
@@ -169,7 +169,7 @@ public class Pen : MonoBehaviour {
 		}
 
 		dltPose += Time.deltaTime;
-		if( m ){
+		if( moving ){
 			// While moving, a new pose is drawn with a 10% chance per frame, and never within 0.8
 			// seconds of the last.
 			if( Random.value<0.1f && dltPose>0.8f ){
@@ -177,7 +177,7 @@ public class Pen : MonoBehaviour {
 				dltPose = 0;
 			}
 		}
-		prevMoving = m;
+		prevMoving = moving;
 	}
 	
 	public float GetSpin(){

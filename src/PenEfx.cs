@@ -71,11 +71,11 @@ public class PenEfx : MonoBehaviour {
 		float sy = transform.position.y;
 		// Shadow alpha drops 0.7 per unit of height; at y 1 it is 0.3, and at or below 0.15 it is
 		// hidden.
-		float s = 1-0.7f * sy;
-		if( sy <= 0.15 )	s = 0;
-		if( s<0 )	s = 0;
+		float alpha = 1-0.7f * sy;
+		if( sy <= 0.15 )	alpha = 0;
+		if( alpha<0 )	alpha = 0;
 		Color c = shadow.renderer.material.color;
-		c.a = s;
+		c.a = alpha;
 		shadow.renderer.material.color = c;
 	}
 	
